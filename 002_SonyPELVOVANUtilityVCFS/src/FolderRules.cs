@@ -1201,9 +1201,9 @@ namespace Sony.PELVOVAN.Utility.VCFS
                 for (int j = 0; j < m_lFixedDeviceList.Count; j++)
                 {
                     // Fixed-device entries already end in "\\" (GetDeviceType appends it), so this
-                    // yields "C:\:\name"; only folders for which Directory.Exists returns true on
+                    // yields "C:\name"; only folders for which Directory.Exists returns true on
                     // that built path are kept.
-                    string sTemp = m_lFixedDeviceList[j] + ":\\" + lpathList[i];
+                    string sTemp = m_lFixedDeviceList[j] + lpathList[i];
                     if (Directory.Exists(sTemp))
                     {
                         lCompoundList.Add(sTemp);

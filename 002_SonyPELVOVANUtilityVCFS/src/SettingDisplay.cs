@@ -184,6 +184,7 @@ namespace Sony.PELVOVAN.Utility.VCFS
             DialogResult dr;
             // m_bIsAlreadyRun guards re-entry: the Close call below raises FormClosing again, and
             // this flag makes that second pass skip the prompt.
+            // A successful OK sets it too, so the saved close is not counted as a cancel.
             if (!m_bIsAlreadyRun)
             {
                 if (_FolderWatchManager.IsWatchFolderListChanged())
@@ -240,7 +241,7 @@ namespace Sony.PELVOVAN.Utility.VCFS
                         if (!_FolderWatchManager.SetFoldersBeWatched())
                         { MessageBox.Show(_sSaveError, _sAppname, MessageBoxButtons.OK, MessageBoxIcon.Error); }
                         else
-                        { this.Close(); }
+                        { m_bIsAlreadyRun = true; this.Close(); }
                     }
                     // The wait cursor is reset on every path inside this branch, including after
                     // the message boxes.
