@@ -1,6 +1,6 @@
 # Builds the native pieces (the Windows stand-in and FolderDLL) into build/, then the C# solution.
 # `make test` runs every test inside the stand-in Windows (stubs/windows/run) under Xvfb.
-CFLAGS ?= -O2 -Wall -fPIC
+CFLAGS ?= -O2 -Wall -Wno-format-truncation -fPIC
 BUILD := build
 
 all: native

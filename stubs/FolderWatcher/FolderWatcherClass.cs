@@ -15,14 +15,11 @@ namespace LandaDor
     /// </summary>
     public class FolderWatcherClass
     {
-        /// <summary>RegisterFolder: the folder is now registered.</summary>
-        public const int S_OK = 0;
-        /// <summary>RegisterFolder: the folder was registered already.</summary>
-        public const int S_FALSE = 1;
-        /// <summary>RegisterFolder: no free slot is left.</summary>
-        public const int E_OUTOFMEMORY = unchecked((int)0x8007000E);
-        /// <summary>RegisterFolder: no folder was named.</summary>
-        public const int E_INVALIDARG = unchecked((int)0x80070057);
+        // RegisterFolder's codes: registered, registered already, no free slot, no folder named.
+        private const int S_OK = 0;
+        private const int S_FALSE = 1;
+        private const int E_OUTOFMEMORY = unchecked((int)0x8007000E);
+        private const int E_INVALIDARG = unchecked((int)0x80070057);
 
         private readonly string m_File;
         private readonly int m_Capacity = 10;

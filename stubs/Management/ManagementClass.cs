@@ -21,7 +21,7 @@ namespace System.Management
         {
             if (m_Path != "Win32_UserAccount")
             {
-                throw new ManagementException("Invalid class " + m_Path);
+                throw new NotSupportedException("Invalid class " + m_Path);
             }
             List<ManagementObject> accounts = new List<ManagementObject>();
             using (RegistryKey profiles = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion\ProfileList"))
@@ -68,13 +68,6 @@ namespace System.Management
         public IEnumerator GetEnumerator()
         {
             return m_Objects.GetEnumerator();
-        }
-    }
-
-    public class ManagementException : SystemException
-    {
-        public ManagementException(string message) : base(message)
-        {
         }
     }
 }

@@ -275,8 +275,8 @@ void *SHGetFileInfoW(const void *pathOrPidl, DWORD attributes, SHFILEINFOW *info
     }
     memset(info, 0, size < sizeof *info ? size : sizeof *info);
     if (flags & SHGFI_DISPLAYNAME) from_utf8(name, info->szDisplayName, MAX_PATH);
-    if (flags & SHGFI_SYSICONINDEX) { info->iIcon = icon; return (void *)1; /* the system image list */ }
-    return (void *)1;
+    if (flags & SHGFI_SYSICONINDEX) info->iIcon = icon;
+    return (void *)1; /* TRUE, or the system image list's handle with SHGFI_SYSICONINDEX */
 }
 
 /* ---- IShellFolder and IEnumIDList ---- */
