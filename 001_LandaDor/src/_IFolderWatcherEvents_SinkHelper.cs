@@ -18,10 +18,6 @@ namespace LandaDor
 
         internal _IFolderWatcherEvents_SinkHelper()
         {
-            m_dwCookie = 0;
-            m_OnRefreshFolderDelegate = null;
-            m_OnStatusChangeDelegate = null;
-            m_OnLoadingCompleteDelegate = null;
         }
 
         public void OnRefreshFolder(string app, string folder, int status)

@@ -21,7 +21,6 @@ namespace Sony.PELVOVAN.Utility.VCFS
             CSIDL_DESKTOP = 0x0000,
             CSIDL_CONTROLS = 0x0003,
             CSIDL_BITBUCKET = 0x000a,
-            CSIDL_DRIVES = 0x0011,
             CSIDL_NETWORK = 0x0012
         }
 
@@ -57,8 +56,6 @@ namespace Sony.PELVOVAN.Utility.VCFS
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 80)]
             public string szTypeName;
         }
-
-        public static Guid IID_IShellFolder = new Guid("000214E6-0000-0000-C000-000000000046");
 
         /// <summary>
         /// A folder of the shell's namespace; only the methods up to BindToObject are used.

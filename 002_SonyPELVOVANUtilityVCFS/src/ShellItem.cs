@@ -74,7 +74,7 @@ namespace Sony.PELVOVAN.Utility.VCFS
         {
             List<ShellItem> subFolders = new List<ShellItem>();
             ShellAPI.IShellFolder folder = m_DesktopFolder;
-            Guid iid = ShellAPI.IID_IShellFolder;
+            Guid iid = typeof(ShellAPI.IShellFolder).GUID;
             // The Desktop's id list is empty: any other folder is bound from the Desktop.
             if (0 != Marshal.ReadInt16(m_Pidl)
                 && ShellAPI.S_OK != m_DesktopFolder.BindToObject(m_Pidl, IntPtr.Zero, ref iid, out folder))

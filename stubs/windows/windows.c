@@ -14,7 +14,6 @@
 #include "windows.h"
 
 #include <X11/Xlib.h>
-#include <X11/Xatom.h>
 #include <X11/Xutil.h>
 #include <ctype.h>
 #include <dirent.h>
