@@ -30,6 +30,16 @@ namespace Tests
             return rules;
         }
 
+        /// <summary>
+        /// The manager as the dialog sets it up.
+        /// </summary>
+        private static FolderWatchManager Manager()
+        {
+            FolderWatchManager manager = new FolderWatchManager(Host.User);
+            manager.SetAppName(Host.App);
+            return manager;
+        }
+
         [Fact]
         public void Drives_AreFixedRemovableOrWithoutRootAndOnlyFixedRootsCanHoldWatchedFolders()
         {
@@ -65,6 +75,8 @@ namespace Tests
                         Assert.Contains(folder, forbidden);
                     }
                     Assert.DoesNotContain(Host.Profile, forbidden);
+                    // A logon name without a profile leaves the folders of the process user's.
+                    Assert.Contains(Host.Profile + @"\Searches", Rules("Nobody").GetForbidFolderPath());
                     Assert.Equal(new[] { @"C:\Hidden" }, Rules(Host.User).GetCouldNotDisplayList());
 
                     // A guest is kept out of every profile.
@@ -113,13 +125,19 @@ namespace Tests
         {
             using (Host host = new Host(10, @"C:\Users\Public\Music", @"C:\Users\Public\Videos"))
             {
-                FolderWatchManager manager = new FolderWatchManager(Host.User);
+                FolderWatchManager manager = Manager();
                 Assert.Equal(2, manager.WatchFolderList.Count);
                 Assert.True(manager.DeleteFolderFromWatcherList(@"C:\Users\Public\Music"));
                 Assert.True(manager.AddFolderToWatcherWitchCheck(@"C:\Users\Public\Pictures"));
                 Assert.True(manager.AddFolderToWatcherWitchCheck(@"C:\Users\Public\Downloads"));
                 Assert.False(manager.IsWatchFolderListOutSize(1));
                 Assert.True(manager.IsWatchFolderListOutSize(0));
+
+                // Edits made before the list was read start from the watcher's list.
+                Assert.True(Manager().DeleteFolderFromWatcherList(@"C:\Users\Public\Music"));
+                FolderWatchManager adding = Manager();
+                Assert.True(adding.AddFolderToWatcherWitchoutCheck(@"C:\Users\Public\Pictures"));
+                Assert.Equal(3, adding.WatchFolderList.Count);
             }
         }
     }

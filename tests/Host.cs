@@ -20,24 +20,28 @@ namespace Tests
         private readonly List<string> m_Created = new List<string>();
 
         /// <summary>
-        /// Gives the test a watcher of its own, with the given capacity and registrations.
+        /// Gives the test a watcher of its own, with the given capacity and VCFS's registrations.
         /// </summary>
         public Host(int capacity = 10, params string[] watched)
         {
             WatcherFile = Path.Combine(Path.GetTempPath(), "watcher-" + Guid.NewGuid() + ".txt");
-            File.WriteAllLines(WatcherFile, Array.ConvertAll(watched, f => f + "\tTest\t1\t1"));
+            File.WriteAllLines(WatcherFile, Array.ConvertAll(watched, f => f + "\t" + App + "\t1\t1"));
             Environment.SetEnvironmentVariable("FOLDERWATCHER_FILE", WatcherFile);
             Environment.SetEnvironmentVariable("FOLDERWATCHER_CAPACITY", capacity.ToString());
         }
 
+        public const string App = "PELVOVAN Content Folder Setting";
+
         public string WatcherFile { get; private set; }
 
         /// <summary>
-        /// The folders the watcher holds, as a new connection lists them.
+        /// The folders the watcher holds for VCFS, as a new connection lists them.
         /// </summary>
         public List<string> Watched()
         {
-            return new Sony.PELVOVAN.Utility.VCFS.VZFWIF().GetFWLists();
+            Sony.PELVOVAN.Utility.VCFS.VZFWIF watcher = new Sony.PELVOVAN.Utility.VCFS.VZFWIF();
+            watcher.SetAppName(App);
+            return watcher.GetFWLists();
         }
 
         /// <summary>

@@ -198,12 +198,34 @@ namespace Tests
                         {
                             Assert.Equal(BoxDisabled, dialog.Node(disabled).StateImageIndex);
                         }
+
+                        // A disabled tree shows the disabled boxes; enabled again, the boxes it had.
+                        string[] looks = Looks(dialog.Tree);
+                        dialog.Tree.Enabled = false;
+                        Assert.NotEqual(looks, Looks(dialog.Tree));
+                        dialog.Tree.Enabled = true;
+                        Assert.Equal(looks, Looks(dialog.Tree));
+                        using (ThreeStateTreeView tree = new ThreeStateTreeView { Enabled = false })
+                        {
+                            Assert.NotEqual(IntPtr.Zero, tree.Handle);
+                            tree.Enabled = true;
+                            Assert.Equal(looks, Looks(tree));
+                        }
                     }
                 });
             }
         }
 
         private const int BoxUnchecked = 1, BoxChecked = 5, BoxHalfChecked = 8, BoxDisabled = 12;
+
+        /// <summary>
+        /// The pixels of each box image, in the order of the tree's state image list.
+        /// </summary>
+        private static string[] Looks(ThreeStateTreeView tree)
+        {
+            return tree.StateImageList.Images.Cast<System.Drawing.Bitmap>().Select(image => string.Join(",",
+                Enumerable.Range(0, 256).Select(p => image.GetPixel(p % 16, p / 16).ToArgb()))).ToArray();
+        }
 
         [Fact]
         public void CheckingAFolder_UpdatesTheListTheTreeAndApply()

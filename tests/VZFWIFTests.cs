@@ -42,6 +42,9 @@ namespace Tests
                 watcher.UNRegeditFolder(Folders(@"C:\A"));
                 Assert.Equal(new[] { @"C:\B" }, watcher.GetFWLists());
                 Assert.Equal(1, watcher.GetMAXCount());
+                // Another application's folders are not this program's.
+                File.AppendAllLines(host.WatcherFile, new[] { "C:\\Users\\Public\tOther\t1\t1" });
+                Assert.Equal(new[] { @"C:\B" }, watcher.GetFWLists());
 
                 File.Delete(host.WatcherFile);
                 Directory.CreateDirectory(host.WatcherFile);
@@ -56,13 +59,14 @@ namespace Tests
         [Fact]
         public void VCFS_NamesItsAppFailsOnAnyCodeButZeroAndUpperCasesDriveLetters()
         {
-            using (new Host(10))
+            using (Host host = new Host(10))
             {
+                File.WriteAllLines(host.WatcherFile, new[] { "C:\\Users\\Public\\Music\tOther\t1\t1" });
                 Vcfs.VZFWIF watcher = new Vcfs.VZFWIF();
                 watcher.SetAppName("Setting");
                 Assert.True(watcher.RegeditFolder(Folders(@"c:\Users\Public\Music")));
                 Assert.False(watcher.RegeditFolder(Folders(@"C:\Users\Public\Music")));
-                Assert.Equal(new[] { @"c:\Users\Public\Music", "Setting", "1", "1" }, Status(0));
+                Assert.Equal(new[] { @"c:\Users\Public\Music", "Setting", "1", "1" }, Status(1));
                 Assert.Equal(new[] { @"C:\Users\Public\Music" }, watcher.GetFWLists());
 
                 watcher.UNRegeditFolder(Folders(@"c:\Users\Public\Music"));

@@ -667,9 +667,8 @@ namespace Sony.PELVOVAN.Utility.VCFS
             List<string> lUsers = new System.Collections.Generic.List<string>();
             lUsers = GetAllUserName();
             string sLogOnUserName = GetLogOnUserName();
-            // Removes only the first exact match of the logon name; if it differs in case from the
-            // account name it stays in the list.
-            lUsers.Remove(sLogOnUserName);
+            // Removes the logon name, ignoring case as account names do.
+            lUsers.RemoveAll(sUser => 0 == _CompareClass.CompareStringToString(sUser, sLogOnUserName));
             return lUsers;
         }
 
@@ -1059,7 +1058,7 @@ namespace Sony.PELVOVAN.Utility.VCFS
                 lPath.Add(path);
             }
             // When no logon name has been set it is empty, so this branch runs and
-            // GetUserDirectory is looked up with an empty name.
+            // GetUserDirectory is looked up with an empty name, which finds no profile.
             if (!(0 == _CompareClass.CompareStringToString(m_LogOnUserName, System.Environment.UserName)))
             {
 
@@ -1071,8 +1070,10 @@ namespace Sony.PELVOVAN.Utility.VCFS
                 for (int i = 0; i < lPath.Count; i++)
                 {
                     // The prefix test needs the trailing separator added above, so "C:\Users\ab"
-                    // is not taken as a prefix of "C:\Users\abc\Links".
-                    if (_CompareClass.IsString1ContainsString2(lPath[i], sFirstPath))
+                    // is not taken as a prefix of "C:\Users\abc\Links". A profile that was not
+                    // found leaves a bare "\", so nothing is rewritten then.
+                    if ("\\" != sFirstPath && "\\" != sDocumentPath
+                        && _CompareClass.IsString1ContainsString2(lPath[i], sFirstPath))
                     {
                         // Swaps the process user's profile prefix for the logged-on user's: with
                         // "C:\Users\a\" and "C:\Users\b\", "C:\Users\a\Links" becomes
@@ -1132,19 +1133,18 @@ namespace Sony.PELVOVAN.Utility.VCFS
                 hklm = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Sony Corporation\PELVOVAN Entertainment\1.0\System");
                 if (null != hklm)
                 {
-                    // If any one of the three values is missing, ToString on null throws and the
-                    // values after it are not read; whatever was added before is still returned.
-                    sPath = hklm.GetValue("RecordingFolder").ToString();
+                    // A missing value reads as empty and is skipped; the others are still read.
+                    sPath = Convert.ToString(hklm.GetValue("RecordingFolder"));
                     if (sPath != string.Empty)
                     {
                         list.Add(sPath);
                     }
-                    sPath = hklm.GetValue("TemporaryFolder").ToString();
+                    sPath = Convert.ToString(hklm.GetValue("TemporaryFolder"));
                     if (sPath != string.Empty)
                     {
                         list.Add(sPath);
                     }
-                    sPath = hklm.GetValue("ThumbnailFolder").ToString();
+                    sPath = Convert.ToString(hklm.GetValue("ThumbnailFolder"));
                     if (sPath != string.Empty)
                     {
                         list.Add(sPath);

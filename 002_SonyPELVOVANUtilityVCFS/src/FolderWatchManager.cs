@@ -578,7 +578,7 @@ namespace Sony.PELVOVAN.Utility.VCFS
             if (!string.IsNullOrEmpty(selectFolder))
             {
                 // No parent/child check is done, so related or duplicate paths can coexist.
-                this._WatchFolderList.Add(selectFolder);
+                this.WatchFolderList.Add(selectFolder);
 
                 this.m_IsWatchFolderListChanged = true;
 
@@ -600,7 +600,7 @@ namespace Sony.PELVOVAN.Utility.VCFS
             {
                 // Exact match is tried first and ignores case.
                 string lowerPath = selectFolder.ToLower();
-                int length = this._WatchFolderList.Count;
+                int length = this.WatchFolderList.Count;
                 for (int i = 0; i < length; ++i)
                 {
                     if (this._WatchFolderList[i].ToLower().CompareTo(lowerPath) == 0)

@@ -430,7 +430,8 @@ namespace Sony.PELVOVAN.Utility.VCFS
                     treeView.SetNodeCheckState(node, ConvertFolderToState(folderType));
 
                     // Find the Public folder.
-                    if (isContainsSubFolder && !this._CompareClass.IsString1ContainsString2(m_RootFolders.ToString(), node.ToString()))
+                    if (isContainsSubFolder && !this.m_RootFolders.Exists(
+                        root => 0 == this._CompareClass.CompareStringToString(((ShellItem)root.Tag).Path, items.Path)))
                     { this.m_RootFolders.Add(node); }
                     // The last node whose path equals m_PublicFolder becomes m_PublicNode, which
                     // the load handler selects first.

@@ -72,11 +72,16 @@ namespace Sony.PELVOVAN.Utility.VCFS
                     _InternalStateImageList.Images.Add(GetStateImage(System.Windows.Forms.VisualStyles.CheckBoxState.MixedPressed, size));
                     _InternalStateImageList.Images.Add(Sony.PELVOVAN.Utility.VCFS.Properties.Resources.disable_off);     //disable without
                 }
+                // Every node is set to index 1 on the first handle creation only, so check states
+                // set later are kept when the handle is recreated.
+                InitializeNodesState(this.Nodes);
+                // A tree disabled before it had a handle takes the disabled looks now.
+                if (!this.Enabled)
+                {
+                    OnEnabledChanged(EventArgs.Empty);
+                }
             }
             this.StateImageList = _InternalStateImageList;
-            // Every node is reset to index 1 on each handle creation, so check states set earlier
-            // are lost when the handle is recreated.
-            InitializeNodesState(this.Nodes);
         }
 
         /// <summary>
@@ -88,12 +93,13 @@ namespace Sony.PELVOVAN.Utility.VCFS
         {
             base.OnEnabledChanged(e);
 
-            // Each change of the enabled state moves the first image to the end three times. Every
-            // index then shows the image that sat three places later, wrapping at 13. From the
-            // initial layout, index 5 (enable_on) then shows disable_on from 8, and index 1 shows
-            // the image from 4. Nodes keep their StateImageIndex; only the shared list changes
-            // what they display.
-            for (int i = 0; i < 3; i++)
+            // Disabling moves the first image to the end three times. Every index then shows the
+            // image that sat three places later, wrapping at 13. From the initial layout, index 5
+            // (enable_on) then shows disable_on from 8, and index 1 shows the image from 4.
+            // Enabling moves ten more, which brings the list back to its initial layout. Nodes keep
+            // their StateImageIndex; only the shared list changes what they display. Before the
+            // handle is created there is no list yet; OnHandleCreated then applies the looks.
+            for (int i = 0; null != this._InternalStateImageList && i < (this.Enabled ? 10 : 3); i++)
             {
                 Image imageFirst = this._InternalStateImageList.Images[0];
                 this._InternalStateImageList.Images.RemoveAt(0);
@@ -171,10 +177,8 @@ namespace Sony.PELVOVAN.Utility.VCFS
             set
             {
                 _ThreeStateTreeViewCheckboxs = value;
-                // Each case calls the CheckBoxes setter, which rewrites the field just stored.
-                // Afterwards the getter returns only DisplayCheckBoxsWithoutThreeState or
-                // HideCheckBoxsWithoutThreeState, and DisplayCheckBoxsWithThreeState reads back as
-                // HideCheckBoxsWithoutThreeState.
+                // The first two cases call the CheckBoxes setter, which stores the same mode again;
+                // the three-state case sets the base property, so its mode is kept.
                 switch (_ThreeStateTreeViewCheckboxs)
                 {
                     case ThreeStateTreeViewCheckBoxs.DisplayCheckBoxsWithoutThreeState:
@@ -186,7 +190,7 @@ namespace Sony.PELVOVAN.Utility.VCFS
                     // Built-in check boxes stay off in three-state mode so the glyphs come from
                     // the control's own state image list.
                     case ThreeStateTreeViewCheckBoxs.DisplayCheckBoxsWithThreeState:
-                        this.CheckBoxes = false;
+                        base.CheckBoxes = false;
                         break;
                     default:
                         Debug.WriteLine("Wrong UseThreeStateCheckBoxes Attribute.");

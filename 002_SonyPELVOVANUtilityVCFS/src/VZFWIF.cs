@@ -106,8 +106,9 @@ namespace Sony.PELVOVAN.Utility.VCFS
             
                 for (int i = 0; i < iCount; i++)
                 {   
-                    // Entries of every application are returned; app is not used to filter them.
+                    // Only the entries of the application set by SetAppName are returned.
                     _ComPtrFW.GetStatus(i, out folder, out app, out permit, out event_mask);
+                    if (app != m_AppName) continue;
 
                     /* ドライブ名を大文字にする。 */
                     try

@@ -2,7 +2,8 @@
 // had on this machine. It has only the members that both VZFWIF classes call.
 // Registrations are kept in the text file named by the environment setting FOLDERWATCHER_FILE,
 // one line each: folder, application, behavior and whether the folder has been refreshed since it
-// was registered, separated by tabs. FOLDERWATCHER_CAPACITY is the number of slots (10 if unset).
+// was registered, separated by tabs; each application has registrations of its own.
+// FOLDERWATCHER_CAPACITY is the number of slots (10 if unset).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -74,7 +75,7 @@ namespace LandaDor
                 return E_INVALIDARG;
             }
             List<string[]> entries = Load();
-            if (IndexOf(entries, folder) >= 0)
+            if (IndexOf(entries, app, folder) >= 0)
             {
                 return S_FALSE;
             }
@@ -93,12 +94,12 @@ namespace LandaDor
         /// </summary>
         public void RefreshFolder(string app, string folder, int behavior)
         {
-            SetRefreshed(folder, "1");
+            SetRefreshed(app, folder, "1");
         }
 
         public void RefreshFolderAbort(string app, string folder)
         {
-            SetRefreshed(folder, "0");
+            SetRefreshed(app, folder, "0");
         }
 
         /// <summary>
@@ -108,7 +109,7 @@ namespace LandaDor
         public void UnregisterFolder(string app, string folder)
         {
             List<string[]> entries = Load();
-            int index = IndexOf(entries, folder);
+            int index = IndexOf(entries, app, folder);
             if (index < 0)
             {
                 return;
@@ -121,10 +122,10 @@ namespace LandaDor
             Save(entries);
         }
 
-        private void SetRefreshed(string folder, string state)
+        private void SetRefreshed(string app, string folder, string state)
         {
             List<string[]> entries = Load();
-            int index = IndexOf(entries, folder);
+            int index = IndexOf(entries, app, folder);
             if (index >= 0)
             {
                 entries[index][3] = state;
@@ -132,9 +133,10 @@ namespace LandaDor
             }
         }
 
-        private static int IndexOf(List<string[]> entries, string folder)
+        private static int IndexOf(List<string[]> entries, string app, string folder)
         {
-            return entries.FindIndex(e => string.Equals(e[0], folder, StringComparison.OrdinalIgnoreCase));
+            return entries.FindIndex(e => string.Equals(e[0], folder, StringComparison.OrdinalIgnoreCase)
+                && e[1] == (app ?? string.Empty));
         }
 
         private List<string[]> Load()

@@ -93,7 +93,11 @@ namespace Sony.PELVOVAN.Utility.VCFSPatch
                 for (int count = 0; count < num; count++)
                 {
                     _ComPtrFW.GetStatus(count, out path, out sid, out iattribute, out ilevel);
-                    pIDLists.Add(path);
+                    // Only the folders registered under this program's application name count.
+                    if (sid == "PELVOVAN Content Folder Setting")
+                    {
+                        pIDLists.Add(path);
+                    }
                 }
             }
             catch
