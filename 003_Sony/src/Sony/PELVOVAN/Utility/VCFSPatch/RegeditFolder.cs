@@ -144,9 +144,10 @@ namespace Sony.PELVOVAN.Utility.VCFSPatch
                     else
                     {
                         // Runs the whole registration pass three times, waiting one second before
-                        // each pass. The result reflects only the last folder of the last pass,
-                        // because every call overwrites bresult. An empty list skips the loop and
-                        // keeps the true value from GetVEPStatus.
+                        // each pass. The result is true only when every folder of the last pass
+                        // registered: the first folder of a pass sets it, a later failure clears
+                        // it. An empty list skips the loop and keeps the true value from
+                        // GetVEPStatus.
                         for (int i = 1; i <= 3; i++)
                         {
                             Thread.Sleep(1000);
@@ -163,7 +164,7 @@ namespace Sony.PELVOVAN.Utility.VCFSPatch
                                 {
                                     bresult = false;
                                 }
-                                else
+                                else if (count == 0)
                                 {
                                     bresult = true;
                                 }
@@ -372,13 +373,19 @@ namespace Sony.PELVOVAN.Utility.VCFSPatch
             {
                 // Removes the text after the last '\'. For a value ending in '\', only that
                 // backslash goes. For a value with no trailing backslash, the last folder name
-                // goes instead. An empty value (missing key) has no '\', so the index is -1 and
-                // Substring throws.
+                // goes instead. An empty value (missing key) has no '\' and stays empty, so its
+                // registration fails and 2 is returned.
                 int index = sSonicStageRegeditFolderPath1.LastIndexOf("\\");
-                sSonicStageRegeditFolderPath1 = sSonicStageRegeditFolderPath1.Substring(0, index);
+                if (index >= 0)
+                {
+                    sSonicStageRegeditFolderPath1 = sSonicStageRegeditFolderPath1.Substring(0, index);
+                }
 
                 int indexforstr2 = sSonicStageRegeditFolderPath2.LastIndexOf("\\");
-                sSonicStageRegeditFolderPath2 = sSonicStageRegeditFolderPath2.Substring(0, indexforstr2);
+                if (indexforstr2 >= 0)
+                {
+                    sSonicStageRegeditFolderPath2 = sSonicStageRegeditFolderPath2.Substring(0, indexforstr2);
+                }
 
                 lRegeditFolders.Add(sSonicStageRegeditFolderPath1);
                 lRegeditFolders.Add(sSonicStageRegeditFolderPath2);
