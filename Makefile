@@ -14,7 +14,7 @@ $(BUILD)/libwindows.so: stubs/windows/windows.c stubs/windows/windows.h
 	ln -sf libwindows.so $(BUILD)/libshell32.so
 	ln -sf libwindows.so $(BUILD)/libuser32.so
 
-$(BUILD)/libFolderDLL.so: 002_SonyPELVOVANUtilityVCFS/FolderDLL/FolderDLL.c $(BUILD)/libwindows.so
+$(BUILD)/libFolderDLL.so: VCFS/FolderDLL/FolderDLL.c $(BUILD)/libwindows.so
 	$(CC) $(CFLAGS) -shared -Istubs/windows -o $@ $< -L$(BUILD) -lwindows -Wl,-rpath,'$$ORIGIN'
 
 test: all
