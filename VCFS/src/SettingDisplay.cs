@@ -547,7 +547,7 @@ namespace Sony.PELVOVAN.Utility.VCFS
                         {
                             if (IsChildrenHaveDisableState(parent))
                             {
-                                if (0 == parent.Level)
+                                if (TREEVIEW_DESKTOP_NODE_LEVEL == parent.Level)
                                 { parent.StateImageIndex = BOX_HALF_CHECKED; }
                                 else
                                 { parent.StateImageIndex = BOX_DISABLED; }
@@ -570,7 +570,7 @@ namespace Sony.PELVOVAN.Utility.VCFS
                             }
                             else if (IsChildrenHaveDisableState(parent))
                             {
-                                if (0 == parent.Level) { parent.StateImageIndex = BOX_HALF_CHECKED; }
+                                if (TREEVIEW_DESKTOP_NODE_LEVEL == parent.Level) { parent.StateImageIndex = BOX_HALF_CHECKED; }
                                 else { parent.StateImageIndex = BOX_DISABLED; }
                             }
                             else 
@@ -589,7 +589,7 @@ namespace Sony.PELVOVAN.Utility.VCFS
                             }
                             else if (IsChildrenHaveDisableState(parent))
                             {
-                                if (0 == parent.Level)
+                                if (TREEVIEW_DESKTOP_NODE_LEVEL == parent.Level)
                                 {
                                     // At the Desktop a disabled child does not make it disabled:
                                     // it is half-checked only if some direct child is still

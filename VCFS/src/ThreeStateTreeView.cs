@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Diagnostics;
-using Sony.PELVOVAN.Utility.VCFS;
 
 namespace Sony.PELVOVAN.Utility.VCFS
 {
@@ -124,13 +123,13 @@ namespace Sony.PELVOVAN.Utility.VCFS
             {
                 switch (node.StateImageIndex)
                 {
-                    case 1:
-                    case 5:
-                    case 8:
-                    case 12:
+                    case (int)CheckBoxStates.UNChecked:
+                    case (int)CheckBoxStates.Checked:
+                    case (int)CheckBoxStates.HalfChecked:
+                    case (int)CheckBoxStates.DisableCheck:
                         break;
                     default:
-                        node.StateImageIndex = 1;
+                        node.StateImageIndex = (int)CheckBoxStates.UNChecked;
                         break;
                 }
             }
@@ -235,7 +234,7 @@ namespace Sony.PELVOVAN.Utility.VCFS
         {
             foreach (TreeNode node in nodes)
             {
-                node.StateImageIndex = 1;
+                node.StateImageIndex = (int)CheckBoxStates.UNChecked;
                 // Recursion goes as deep as the tree.
                 if (node.Nodes.Count != 0)
                 {
@@ -263,19 +262,19 @@ namespace Sony.PELVOVAN.Utility.VCFS
                     // Unchecked and mixed both become 5, and only this branch also selects the
                     // node.
                     case CheckBoxStates.HalfChecked:
-                        node.StateImageIndex = 5;
+                        node.StateImageIndex = (int)CheckBoxStates.Checked;
                         this.SelectedNode = node;
                         break;
                     //checkbox is "checked"
                     case CheckBoxStates.Checked:
-                        node.StateImageIndex = 1;
+                        node.StateImageIndex = (int)CheckBoxStates.UNChecked;
                         break;
                     //the "enable" and "disable" checkbox can't be clicked
                     case CheckBoxStates.DisableCheck:
                         break;
                     // Any index not named in the cases above falls back to 1.
                     default:
-                        node.StateImageIndex = 1;
+                        node.StateImageIndex = (int)CheckBoxStates.UNChecked;
                         break;
                 }
             }
