@@ -37,7 +37,7 @@ namespace LandaDor
             // later add retries Init.
             m_ConnectionPointContainer.FindConnectionPoint(ref g, out pCP);
 
-            m_ConnectionPoint = (System.Runtime.InteropServices.ComTypes.IConnectionPoint)pCP;
+            m_ConnectionPoint = pCP;
             // Every Init starts a new, empty sink list that pairs with the new connection point.
             m_aEventSinkHelpers = new System.Collections.ArrayList();
         }

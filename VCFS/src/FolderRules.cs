@@ -1,4 +1,3 @@
-using Sony.PELVOVAN.Utility.VCFS;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -260,9 +259,8 @@ namespace Sony.PELVOVAN.Utility.VCFS
             // Build order is CSIDL folders, upload root, registry media folders, hidden,
             // inhibited, removable drive roots, then other users' profiles; later groups skip any
             // path already present.
-            List<string> lForbidList = new System.Collections.Generic.List<string>();
             List<string> lCSIDLList = new System.Collections.Generic.List<string>();
-            lForbidList = this.GetCSIDLPath();
+            List<string> lForbidList = this.GetCSIDLPath();
             // GetUploadRootPath reads the registry each time it is called; here it can be read up
             // to three times.
             if (!((string.IsNullOrEmpty(this.GetUploadRootPath())) || _CompareClass.IsListContainsString(lForbidList, this.GetUploadRootPath())))
@@ -365,17 +363,11 @@ namespace Sony.PELVOVAN.Utility.VCFS
             documentsPath = documentsPath.Substring(0, iTag);
             if (!string.IsNullOrEmpty(documentsPath))
             {
-                string str = documentsPath + "\\Searches";
-                lFolderList.Add(str);
-                string str1 = documentsPath + "\\Contacts";
-                lFolderList.Add(str1);
-                string str2 = documentsPath + "\\Links";
-                lFolderList.Add(str2);
-                string str3 = documentsPath + "\\Downloads";
-                lFolderList.Add(str3);
-
-                string str4 = documentsPath + "\\Saved Games";
-                lFolderList.Add(str4);
+                lFolderList.Add(documentsPath + "\\Searches");
+                lFolderList.Add(documentsPath + "\\Contacts");
+                lFolderList.Add(documentsPath + "\\Links");
+                lFolderList.Add(documentsPath + "\\Downloads");
+                lFolderList.Add(documentsPath + "\\Saved Games");
             }
 
             // 260 characters is the Windows MAX_PATH; the same buffer is passed to each
@@ -664,8 +656,7 @@ namespace Sony.PELVOVAN.Utility.VCFS
 
         private List<string> GetNotAccessUsers()
         {
-            List<string> lUsers = new System.Collections.Generic.List<string>();
-            lUsers = GetAllUserName();
+            List<string> lUsers = GetAllUserName();
             string sLogOnUserName = GetLogOnUserName();
             // Removes the logon name, ignoring case as account names do.
             lUsers.RemoveAll(sUser => 0 == _CompareClass.CompareStringToString(sUser, sLogOnUserName));
@@ -698,7 +689,7 @@ namespace Sony.PELVOVAN.Utility.VCFS
 
         private List<string> GetUsersDocumentDirectory(bool bNeedLogOnUser)
         {
-            List<string> Userlist = new System.Collections.Generic.List<string>();
+            List<string> Userlist;
             List<string> lDocumentlist = new System.Collections.Generic.List<string>();
             if (bNeedLogOnUser)
             {
@@ -796,12 +787,6 @@ namespace Sony.PELVOVAN.Utility.VCFS
             string path = string.Empty;
             string sFirstPath = string.Empty;
 
-            string sSearchPath = string.Empty;
-            string sContactsPath = string.Empty;
-            string sDownloadsPath = string.Empty;
-            string sLinksPath = string.Empty;
-            string sSavedPath = string.Empty;
-
             char[] folder = new char[260];
             // Looks up the profile of the process user, not the logged-on user; the paths built
             // from it are rewritten at the end when the two names differ.
@@ -809,16 +794,11 @@ namespace Sony.PELVOVAN.Utility.VCFS
             path = sFirstPath;
             if (!string.IsNullOrEmpty(path))
             {
-                sSearchPath = path + "\\Searches";
-                lPath.Add(sSearchPath);
-                sContactsPath = path + "\\Contacts";
-                lPath.Add(sContactsPath);
-                sDownloadsPath = path + "\\Downloads";
-                lPath.Add(sDownloadsPath);
-                sLinksPath = path + "\\Links";
-                lPath.Add(sLinksPath);
-                sSavedPath = path + "\\Saved Games";
-                lPath.Add(sSavedPath);
+                lPath.Add(path + "\\Searches");
+                lPath.Add(path + "\\Contacts");
+                lPath.Add(path + "\\Downloads");
+                lPath.Add(path + "\\Links");
+                lPath.Add(path + "\\Saved Games");
             }
 
             path = GetBlackListPath(CSIDL_COMMON_DOCUMENTS, folder);
@@ -1064,7 +1044,6 @@ namespace Sony.PELVOVAN.Utility.VCFS
 
                 string sDocumentPath = string.Empty;
                 sFirstPath = sFirstPath + "\\";
-                iTag = sFirstPath.LastIndexOf("\\");
                 sDocumentPath = this.GetUserDirectory(m_LogOnUserName) + "\\";
 
                 for (int i = 0; i < lPath.Count; i++)
@@ -1162,11 +1141,10 @@ namespace Sony.PELVOVAN.Utility.VCFS
 
         private List<string> GetVEFolderPath()
         {
-            List<string> lRegeditList = new List<string>();
             List<string> lpathList = new List<string>();
             List<string> lCompoundList = new List<string>();
             string tempstr = string.Empty;
-            lRegeditList = GetVERegeditFolderPath();
+            List<string> lRegeditList = GetVERegeditFolderPath();
             string strFrontword = string.Empty;
             for (int i = 0; i < lRegeditList.Count; i++)
             {
@@ -1306,10 +1284,9 @@ namespace Sony.PELVOVAN.Utility.VCFS
         private void GetDeviceType(string sDevice)
         {
             //0, fixed; 1, removeable; others, null
-            int iDeviceType = -1;
             // The native result is 1 for removable and 0 for fixed; any other value, such as an
             // unused letter, goes to the null list.
-            iDeviceType = IsDriveRemoveable(sDevice);
+            int iDeviceType = IsDriveRemoveable(sDevice);
             //可移动设备
             if (1 == iDeviceType)
             {

@@ -664,7 +664,6 @@ namespace Sony.PELVOVAN.Utility.VCFS
                     }
                     else
                     {
-                        string itemPath = item + "\\";
                         string parentPath = parentpath + "\\";
                         // Adds service entries whose text contains parentpath plus a separator,
                         // that is, its subfolders.
@@ -769,9 +768,7 @@ namespace Sony.PELVOVAN.Utility.VCFS
                     // One folder per call, so a failure is attributed to that folder alone and
                     // only failures are retried.
                     tempList.Add(needWatchList[i]);
-                    bool temp = false;
-                    temp = this.RegeditFolder(tempList);
-                    if (temp)
+                    if (this.RegeditFolder(tempList))
                     {
                         needWatchList.RemoveAt(i);
                         // Step back after RemoveAt so the next folder is not skipped.

@@ -355,8 +355,8 @@ namespace Sony.PELVOVAN.Utility.VCFS
                         bool isFindSystemFolder = false;
                         foreach (Pair var in _FolderWatchManager.HideFolderList)
                         {
-                            if (0 == _CompareClass.CompareStringToString(items.Path.ToString(), var.First.ToString())
-                              && 0 == _CompareClass.CompareStringToString(items.DisplayName.ToString(), var.Second.ToString()))
+                            if (0 == _CompareClass.CompareStringToString(items.Path, var.First.ToString())
+                              && 0 == _CompareClass.CompareStringToString(items.DisplayName, var.Second.ToString()))
                             {
                                 isFindSystemFolder = true;
                                 break;
@@ -502,7 +502,6 @@ namespace Sony.PELVOVAN.Utility.VCFS
         /// <param name="parent">This parameter contains the current node.</param>
         private void UpdateAllChildren(TreeNode parent)
         {
-            TreeNode childNode;
             if (null != parent)
             {
                 switch (parent.StateImageIndex)
@@ -510,9 +509,8 @@ namespace Sony.PELVOVAN.Utility.VCFS
                     case BOX_CHECKED:
                     case BOX_UNCHECKED:
                         {
-                            foreach (TreeNode var in parent.Nodes)
+                            foreach (TreeNode childNode in parent.Nodes)
                             {
-                                childNode = (TreeNode)var;
                                 if (BOX_DISABLED != childNode.StateImageIndex)
                                 {
                                     childNode.StateImageIndex = parent.StateImageIndex;
@@ -645,12 +643,10 @@ namespace Sony.PELVOVAN.Utility.VCFS
         private bool IsAllChildrenSame(TreeNode parent, int state)
         {
             bool isAll = true;
-            TreeNode childNode;
             if (null != parent)
             {
-                foreach (TreeNode var in parent.Nodes)
+                foreach (TreeNode childNode in parent.Nodes)
                 {
-                    childNode = (TreeNode)var;
                     if (childNode.StateImageIndex != state)
                     {
                         isAll = false;
@@ -680,10 +676,8 @@ namespace Sony.PELVOVAN.Utility.VCFS
         {
             bool isChildHave = false;
 
-            TreeNode childNode;
-            foreach (TreeNode var in parent.Nodes)
+            foreach (TreeNode childNode in parent.Nodes)
             {
-                childNode = (TreeNode)var;
                 if ( BOX_DISABLED == childNode.StateImageIndex)
                 {
                     isChildHave = true;
@@ -700,10 +694,8 @@ namespace Sony.PELVOVAN.Utility.VCFS
         {
             bool isCheckedChild = false;
 
-            TreeNode childNode;
-            foreach (TreeNode var in m_DesktopNode.Nodes)
+            foreach (TreeNode childNode in m_DesktopNode.Nodes)
             {
-                childNode = (TreeNode)var;
                 if (BOX_CHECKED == childNode.StateImageIndex)
                 {
                     isCheckedChild = true;
@@ -761,7 +753,6 @@ namespace Sony.PELVOVAN.Utility.VCFS
                         topCheckedNode = GetTopCheckedNode(node);
                         if (null != topCheckedNode)
                         {
-                            itemPath = null;
                             itemPath = topCheckedNode.Tag as ShellItem;
                             _FolderWatchManager.DeleteFolderFromWatcherList(itemPath.Path);
                             treeView.UpdateNode(node);
@@ -788,7 +779,6 @@ namespace Sony.PELVOVAN.Utility.VCFS
                         topCheckedNode = GetTopCheckedNode(node);
                         if (null != topCheckedNode)
                         {
-                            itemPath = null;
                             itemPath = topCheckedNode.Tag as ShellItem;
                             _FolderWatchManager.AddFolderToWatcherWitchCheck(itemPath.Path);
                             buttonApply.Enabled = true;
@@ -965,7 +955,6 @@ namespace Sony.PELVOVAN.Utility.VCFS
                 {
                     if (!var.Equals(currentNode))
                     {
-                        itemPath = null;
                         itemPath = var.Tag as ShellItem;
                         _FolderWatchManager.AddFolderToWatcherWitchoutCheck(itemPath.Path);
                     }
@@ -1023,7 +1012,8 @@ namespace Sony.PELVOVAN.Utility.VCFS
         }
 
         /// <summary>
-        /// Not called in the shown code.
+        /// Unregisters the selected folders and what lies below them from the watcher, and takes
+        /// them out of the watch list. Nothing calls it.
         /// </summary>
         private void UNregistryFoldersFromListbox()
         {
@@ -1161,11 +1151,9 @@ namespace Sony.PELVOVAN.Utility.VCFS
                 m_DesktopNode.Expand();
                 AddAndExpandNode(m_DesktopNode, folderPath);
 
-                TreeNode rootFolder;
                 ShellItem rootTagFolder;
-                foreach (TreeNode var in m_RootFolders)
+                foreach (TreeNode rootFolder in m_RootFolders)
                 {
-                    rootFolder = (TreeNode)var;
                     rootTagFolder = rootFolder.Tag as ShellItem;
                     if (this._CompareClass.IsString1ContainsString2(folderPath, rootTagFolder.Path))
                     {
@@ -1234,8 +1222,7 @@ namespace Sony.PELVOVAN.Utility.VCFS
 
             if ( !string.IsNullOrEmpty(sonicStageFolder) )
             {
-                int subfolderRoot = -1;
-                subfolderRoot = sonicStageFolder.LastIndexOf("\\");
+                int subfolderRoot = sonicStageFolder.LastIndexOf("\\");
                 if( subfolderRoot == ( sonicStageFolder.Length - 1 ) )
                 {
                     sonicStageFolder = sonicStageFolder.Substring(0, subfolderRoot);

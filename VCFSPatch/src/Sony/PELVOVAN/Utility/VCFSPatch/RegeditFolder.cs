@@ -35,8 +35,7 @@ namespace Sony.PELVOVAN.Utility.VCFSPatch
 
         public RegeditFolder()
         {
-            string syspath = string.Empty;
-            syspath = System.Environment.GetFolderPath(Environment.SpecialFolder.System);
+            string syspath = System.Environment.GetFolderPath(Environment.SpecialFolder.System);
             // Keeps the first three characters of the system folder path, such as "C:\" from
             // "C:\Windows\system32". Every path below is built by appending to this root, so it
             // must keep its trailing backslash.
@@ -88,8 +87,8 @@ namespace Sony.PELVOVAN.Utility.VCFSPatch
         /// <summary>
         ///   This function regedits several folders
         /// </summary>
-        /// <param name="lRegeditFolderr">
-        ///   lRegeditFolderr:list of folder path
+        /// <param name="lRegeditFolder">
+        ///   lRegeditFolder:list of folder path
         /// </param>
         /// <returns>
         ///   true:regedit success,false:regedit failed
@@ -127,8 +126,7 @@ namespace Sony.PELVOVAN.Utility.VCFSPatch
             // Returns false without any attempt when the watcher COM object could not be created.
             // It also fails when the list holds more folders than the free count reported by
             // GetMAXCount.
-            bool bresult = false;
-            bresult = GetVEPStatus();
+            bool bresult = GetVEPStatus();
 
             if (bresult)
             {
@@ -158,8 +156,7 @@ namespace Sony.PELVOVAN.Utility.VCFSPatch
                                 List<string> lRegeditTempFolder = new List<string>();
                                 lRegeditTempFolder.Add(lRegeditFolder[count]);
 
-                                bool bRegeditFolderSuccRet = false;
-                                bRegeditFolderSuccRet = RegeditFolders(lRegeditTempFolder);
+                                bool bRegeditFolderSuccRet = RegeditFolders(lRegeditTempFolder);
                                 if (bRegeditFolderSuccRet == false)
                                 {
                                     bresult = false;
