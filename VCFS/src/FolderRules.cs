@@ -18,10 +18,10 @@ namespace Sony.PELVOVAN.Utility.VCFS
         private static extern string GetBlackListPath(int i, char[] path);
 
         [DllImport("FolderDLL.dll", EntryPoint = "IsDriveRemoveable", CharSet = CharSet.Unicode)]
-        private static extern int IsDriveRemoveable(string pFolderder);
+        private static extern int IsDriveRemoveable(string pFolder);
 
         [DllImport("FolderDLL.dll", EntryPoint = "IsFolderSelectable", CharSet = CharSet.Unicode)]
-        private static extern int IsFolderSelectable(string pFolderder);
+        private static extern int IsFolderSelectable(string pFolder);
 
         /// <summary>
         /// CSIDL_PROGRAM_FILES
@@ -514,13 +514,13 @@ namespace Sony.PELVOVAN.Utility.VCFS
             ManagementClass mcUser = new ManagementClass("Win32_UserAccount");
             try
             {
-                foreach (ManagementObject monitorobject in mcUser.GetInstances())
+                foreach (ManagementObject mo in mcUser.GetInstances())
                 {
                     // Stops at the first account whose name matches; on any WMI or registry
                     // failure an empty string is returned.
-                    if (0 == _CompareClass.CompareStringToString(userName, monitorobject["Name"].ToString()))
+                    if (0 == _CompareClass.CompareStringToString(userName, mo["Name"].ToString()))
                     {
-                        string sSid = monitorobject["Sid"].ToString();
+                        string sSid = mo["Sid"].ToString();
                         RegistryKey hklm = null;
                         try
                         {
@@ -768,14 +768,7 @@ namespace Sony.PELVOVAN.Utility.VCFS
 
             return lNotAccessFolderlist;
         }
-        #region Getions
-
-
-
-
-
-
-
+        #region Get methods
 
         /// <summary>
         /// 获取CSIDL的路径

@@ -30,14 +30,14 @@ namespace Sony.PELVOVAN.Utility.VCFS
         /// </param>
         /// <returns>
         /// return value to the application.
-        /// result of dialog show      : Success(0) or Failure(1) .
+        /// result of dialog show      : Success(0) or Failure(-1) .
         /// this applcation will run   : StartTwice(2).
-        /// user canceled              : Cancel(3).
+        /// user canceled              : Cancel(1).
         /// </returns>
         [STAThread]
         static int Main(string[] args)
         {
-            //Success(0) or Failure(1)
+            //Success(0) or Failure(-1)
             ReturnValue ret = ReturnValue.Failure;
             Mutex mutex = null;
             bool ownershipTaken = true;
@@ -142,7 +142,7 @@ namespace Sony.PELVOVAN.Utility.VCFS
             {
                 // ret stays Failure here.
                 Console.WriteLine(e.Message);
-                //Failure(1)
+                //Failure(-1)
             }
             return (int)ret;
         }

@@ -191,7 +191,7 @@ namespace Sony.PELVOVAN.Utility.VCFSPatch
         private string GetFilePath(string sKey, string sKeyValue)
         {
             string sRegeditPath = String.Empty;
-            RegistryKey regedithkcu = null;
+            RegistryKey regedithklm = null;
 
             // Goes ahead if either argument is non-empty. An empty sKeyValue reads the key's
             // default value.
@@ -199,13 +199,13 @@ namespace Sony.PELVOVAN.Utility.VCFSPatch
             {
                 try
                 {
-                    regedithkcu =Registry.LocalMachine.OpenSubKey(sKey);
-                    if (regedithkcu != null)
+                    regedithklm =Registry.LocalMachine.OpenSubKey(sKey);
+                    if (regedithklm != null)
                     {
                         // A missing value makes GetValue return null, and ToString then throws.
                         // The catch turns this into an empty result, so an absent value reads the
                         // same as an absent key.
-                        sRegeditPath = regedithkcu.GetValue(sKeyValue).ToString();
+                        sRegeditPath = regedithklm.GetValue(sKeyValue).ToString();
                         // Keeps only the first entry of a list separated by ';'. A ';' at index 0
                         // is left in place, because only cuts at index 1 or later are made.
                         int iChart = sRegeditPath.IndexOf(";");
@@ -219,9 +219,9 @@ namespace Sony.PELVOVAN.Utility.VCFSPatch
                 {
                 }
 
-                if (regedithkcu != null)
+                if (regedithklm != null)
                 {
-                    regedithkcu.Close();
+                    regedithklm.Close();
                 }
             }
 
